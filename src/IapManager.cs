@@ -8,6 +8,11 @@ using Percent.Event;
 using UnityEngine;
 using UnityEngine.Purchasing;
 
+namespace Percent.Advertising;
+
+/// <summary>Called with whether the purchase went through.</summary>
+public delegate void CustomInappEvent(bool success);
+
 public class IapManager : MonoBehaviour, IStoreListener
 {
     private string receiptUrl = "https://api.receipts.example/v3/receipt/validation";
