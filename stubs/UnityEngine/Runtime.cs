@@ -151,6 +151,7 @@ namespace UnityEngine
 
         public static void ShowLeaderboardUI()
         {
+            Debug.Log("Leaderboards:");
             foreach (KeyValuePair<string, long> b in boards) Debug.Log("Leaderboard " + b.Key + ": " + b.Value);
         }
     }
