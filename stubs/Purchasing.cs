@@ -4,6 +4,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.Encodings.Web;
 using System.Text.Json;
 
 namespace UnityEngine.Purchasing
@@ -96,10 +97,12 @@ namespace UnityEngine.Purchasing
                     listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
                     return;
                 }
+                // A Google Play receipt: its Payload is a JSON text whose "json" is a JSON text in turn.
                 string token = Guid.NewGuid().ToString("N");
-                string json = JsonSerializer.Serialize(new Dictionary<string, string> { ["productId"] = product.definition.id, ["purchaseToken"] = token });
-                string payload = JsonSerializer.Serialize(new Dictionary<string, string> { ["json"] = json, ["signature"] = "" });
-                product.receipt = JsonSerializer.Serialize(new Dictionary<string, string> { ["Store"] = GooglePlay.Name, ["TransactionID"] = token, ["Payload"] = payload });
+                JsonSerializerOptions plain = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
+                string json = JsonSerializer.Serialize(new Dictionary<string, string> { ["productId"] = product.definition.id, ["purchaseToken"] = token }, plain);
+                string payload = JsonSerializer.Serialize(new Dictionary<string, string> { ["json"] = json, ["signature"] = "" }, plain);
+                product.receipt = JsonSerializer.Serialize(new Dictionary<string, string> { ["Store"] = GooglePlay.Name, ["TransactionID"] = token, ["Payload"] = payload }, plain);
                 listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = product });
             }
         }

@@ -98,4 +98,14 @@ public abstract class GameTest : IDisposable
         PinBalls();
         for (int i = 0; i < 4; i++) Grow(0, 1.5f, 4.3f);
     }
+
+    /// <summary>Fills a little over half the field, then grows a circle into a monster ball.</summary>
+    protected void GameOverAtHalf()
+    {
+        PinBalls();
+        Grow(0, 1.5f, 4.3f);
+        Grow(0, 1.5f, 4.3f);
+        Grow(0, 1.5f, 3f);
+        Do("down 1.9 -3.8", "wait 0.5", "up", "wait 0.8");
+    }
 }

@@ -10,9 +10,8 @@ public class Scratch : GameTest
     public void Try()
     {
         StartGame();
-        Do("click Play", "click Tutorial_Complate");
-        PinBalls();
-        for (int i = 0; i < 3; i++) { Grow(0, 1.5f, 4.3f); Do("show"); }
+        UnityEngine.Purchasing.UnityPurchasing.SetPaidForTest(true);
+        Do("click RequastINAP", "wait 0.1");
         o.WriteLine(Output.ToString());
     }
 }
