@@ -65,7 +65,7 @@ public static class Program
             Console.WriteLine("  " + s.name + ": value " + s.value + ", size " + s.size);
         Console.WriteLine("buttons: " + string.Join(", ", Visible<Button>().Select(b => b.name)));
         Console.WriteLine("playing: " + string.Join(", ", Visible<ParticleSystem>().Where(p => p.isPlaying).Select(p => p.name)));
-        Console.WriteLine("field: " + string.Join(", ", Visible<CircleCollider2D>().Select(c =>
+        if (Visible<BoxCollider2D>().Any(c => c.gameObject.layer == 8)) Console.WriteLine("field: " + string.Join(", ", Visible<CircleCollider2D>().Select(c =>
             (c.gameObject.layer == 11 ? "ball " : "circle ") + (Vector2)c.transform.position + " r=" + (c.radius * c.transform.localScale.x).ToString("F2", CultureInfo.InvariantCulture))));
     }
 }

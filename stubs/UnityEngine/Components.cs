@@ -89,10 +89,14 @@ namespace UnityEngine
         }
 
         MinMaxGradient startColor;
-        public bool isPlaying { get; private set; }
+        float startedAt;
+        bool playing;
+        /// <summary>Seconds that one play lasts, Unity's default.</summary>
+        public float duration = 5f;
+        public bool isPlaying { get { return playing && Time.time < startedAt + duration; } }
         public MainModule main { get { return new MainModule(this); } }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { playing = true; startedAt = Time.time; }
+        public void Stop() { playing = false; }
     }
 }
 
