@@ -43,7 +43,7 @@ public static class Program
                 if (scroll == null) Console.WriteLine("the shop can't be seen");
                 else scroll.SetPage(int.Parse(w[1]));
                 break;
-            case "key": Input.SetKey(KeyCode.Escape, true); Host.Frame(); Input.SetKey(KeyCode.Escape, false); break;
+            case "key" when w.Length > 1 && w[1] == "escape": Input.SetKey(KeyCode.Escape, true); Host.Frame(); Input.SetKey(KeyCode.Escape, false); break;
             case "show": Show(); break;
             default: Console.WriteLine("unknown command: " + line); break;
         }

@@ -10,9 +10,10 @@ public class MoPubBase
     public enum AdPosition { TopCenter, BottomCenter }
 }
 
-public class MoPubManager : MonoBehaviour
+public class MoPubManager
 {
-    public static MoPubManager Instance { get; } = null;
+    /// <summary>The SDK's own object; the stand-in has none.</summary>
+    public static MoPubManager Instance { get { return null; } }
 
     public static event Action<string> OnSdkInitializedEvent, OnRewardedVideoLoadedEvent, OnRewardedVideoExpiredEvent,
         OnRewardedVideoShownEvent, OnRewardedVideoClosedEvent, OnRewardedVideoLeavingApplicationEvent,
