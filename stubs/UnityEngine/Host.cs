@@ -73,7 +73,7 @@ namespace UnityEngine
             foreach (MonoBehaviour b in Live()) if (b.started) Call(b, "Update");
             foreach (MonoBehaviour b in Live())
                 foreach (Coroutine c in b.routines.ToList())
-                    if (!c.done && c.frame < frame && Due(c.resumeAt) && c.routine != null && b.gameObject.activeInHierarchy) Resume(b, c);
+                    if (!c.done && c.frame < frame && Due(c.resumeAt)) Resume(b, c);
             foreach (Timer t in timers.Where(t => t.frame < frame && Due(t.at)).ToList())
             {
                 timers.Remove(t);

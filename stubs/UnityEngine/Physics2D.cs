@@ -124,7 +124,7 @@ namespace UnityEngine
         {
             List<Collider2D> colliders = Colliders(false);
             Dictionary<(Collider2D, Collider2D), ContactPoint2D> now = new Dictionary<(Collider2D, Collider2D), ContactPoint2D>();
-            List<Collider2D> walls = colliders.Where(c => c.GetComponent<Rigidbody2D>() == null).ToList();
+            HashSet<Collider2D> walls = new HashSet<Collider2D>(colliders.Where(c => c.GetComponent<Rigidbody2D>() == null));
             foreach (Collider2D c in colliders)
             {
                 Rigidbody2D body = c.GetComponent<Rigidbody2D>();
@@ -149,7 +149,7 @@ namespace UnityEngine
                 for (int j = 0; j < colliders.Count; j++)
                 {
                     Collider2D a = colliders[i], b = colliders[j];
-                    if (a.gameObject != b.gameObject && !(b is CircleCollider2D && j < i) && (a.GetComponent<Rigidbody2D>() != null || b.GetComponent<Rigidbody2D>() != null)
+                    if (a.gameObject != b.gameObject && !(b is CircleCollider2D && j < i) && !(walls.Contains(a) && walls.Contains(b))
                         && !now.ContainsKey((a, b)) && Overlap(a, b, out ContactPoint2D contact))
                         now[(a, b)] = contact;
                 }
