@@ -37,6 +37,9 @@ public class Area_Circle : MonoBehaviour
         if (_bScale)
         {
             MoveLimit();
+            // A circle that MoveLimit has just completed grows no further.
+            if (!_bScale)
+                return;
             SclaeUp();
             SoundManager._Inst.Sound_CreateLoop();
         }

@@ -63,7 +63,8 @@ public class Area_Ctr : MonoBehaviour
             // A zero direction makes Raycast return the collider under the touch point; only layer
             // 8 starts a circle.
             Ray2D ray = new Ray2D(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero); // 열심히 설정한 터치한 지점 레이로 바꿔서 저장
-            if (Physics2D.Raycast(ray.origin, ray.direction).collider.gameObject.layer == 8) //만약 레이의 원점과 방향으로 충돌체를 쏘고. 충돌체 쏘아서 레이어 마스크가 게임 패널이라면
+            RaycastHit2D hit = Physics2D.Raycast(ray.origin, ray.direction);
+            if (hit.collider != null && hit.collider.gameObject.layer == 8) //만약 레이의 원점과 방향으로 충돌체를 쏘고. 충돌체 쏘아서 레이어 마스크가 게임 패널이라면
             {
                 // The first valid touch switches the background stage; SetInit switches it back.
                 if (!_bFirstTouch)

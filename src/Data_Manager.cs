@@ -409,8 +409,8 @@ public class Data_Manager : MonoBehaviour {
 		for (int i = 0; i != MaxBallCount; i++) {
 			string ballname = "GetBall";	
 			ballname += i.ToString ();
-			// The first three slots are always saved as owned.
-			if (i == 0 || i == 1 || i == 2) {
+			// The first two slots are always saved as owned.
+			if (i == 0 || i == 1) {
 				PlayerPrefs.SetInt (ballname, 1);
 			}
 			else if (GetBall_List [i]) {

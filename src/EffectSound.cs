@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Singleton that plays effect clips through one AudioSource; each new clip cuts off the one
-/// before.
+/// before, except the landing sound, which plays only when nothing is playing.
 /// </summary>
 public class EffectSound : MonoBehaviour {
 
@@ -42,9 +42,9 @@ public class EffectSound : MonoBehaviour {
 		if (!Data_Manager._Inst.Sound)
 			return;
 		
-		_Audio.clip = _EffectSound [2]; 
-		// The landing sound does not restart while something is already playing.
+		// The landing sound does not restart or replace a clip while something is already playing.
 		if (!_Audio.isPlaying) {
+			_Audio.clip = _EffectSound [2]; 
 			_Audio.Play ();
 		}
 	}

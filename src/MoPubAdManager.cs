@@ -36,6 +36,7 @@ public class MoPubAdManager : MonoBehaviour
     public float interstitialRefreshRate = 7f;
 
     private bool hasCreatedBanner;
+    private bool hasRegisteredEvents;
     private UnityAction rewardedCallback;
 
     public static MoPubAdManager Instance
@@ -75,6 +76,9 @@ public class MoPubAdManager : MonoBehaviour
 
     private void OnEnable()
     {
+        // The SDK's events are static: only the kept instance registers its handlers, and only once.
+        if (sInstance != this || hasRegisteredEvents) return;
+        hasRegisteredEvents = true;
         Debug.Log("mopubmanager instance is: " + MoPubManager.Instance);
         MoPubManager.OnSdkInitializedEvent += (string result) =>
         {

@@ -112,14 +112,14 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void GetBalls_TwoSkinsAreAlwaysOwned_ASaveAlsoOwnsTheThird()
+    public void GetBalls_TwoSkinsAreAlwaysOwned_ASaveKeepsTheOthersAsBought()
     {
         StartGame();
         Assert.Equal(new[] { true, true, false, false }, Data.GetBall_List.GetRange(0, 4));
         Data.GetBall_List[7] = true;
         Data.SaveGetBalls();
         Restart();
-        Assert.Equal(new[] { true, true, true, false }, Data.GetBall_List.GetRange(0, 4));
+        Assert.Equal(new[] { true, true, false, false }, Data.GetBall_List.GetRange(0, 4));
         Assert.True(Data.GetBall_List[7]);
         Assert.Equal(26, Data.GetBall_List.Count);
     }
