@@ -56,7 +56,6 @@ public class SoundManager : MonoBehaviour {
 
 		Create_Audio.clip = Create_Clip;
 		Create_Audio.pitch = 1.0f;
-		Create_Audio.loop = true;
 		Create_Audio.Play ();
 	}
 

@@ -67,6 +67,9 @@ public class JobTests : GameTest
         Assert.Equal("19", Text("Layer_InGame", "Lives"));
         Assert.True(circle.transform.position.y < 1.4f);
         Assert.Equal(Data.FillingArea, float.Parse(Text("Layer_InGame", "Fill").TrimEnd('%')), 1);
+        Do("down 0 1.5", "wait 4.5");
+        Assert.False(Game_Manager._Inst.Area_Ctr.GetComponent<Area_Ctr>()._bCreate);
+        Assert.False(SoundManager._Inst.Create_Audio.isPlaying);
     }
 
     [Fact]
