@@ -154,10 +154,10 @@ public class Area_Circle : MonoBehaviour
                 
                 Data_Manager._Inst.UpdataArea(this.GetComponent<SpriteRenderer>().bounds.size.x * 0.5f);
 
-                // Caps the live fill at 66 and ends creation once it is reached.
-                if(Data_Manager._Inst.UpdateFillArea >= 66.0f)
+                // Caps the live fill at SuccessArea and ends creation once it is reached.
+                if(Data_Manager._Inst.UpdateFillArea >= Data_Manager._Inst.SuccessArea)
                 {
-                    Data_Manager._Inst.UpdateFillArea = 66.0f;
+                    Data_Manager._Inst.UpdateFillArea = Data_Manager._Inst.SuccessArea;
                     Game_Manager._Inst.Area_Ctr.GetComponent<Area_Ctr>().CreateComplate();
                 }
                 

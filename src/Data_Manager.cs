@@ -185,8 +185,8 @@ public class Data_Manager : MonoBehaviour {
 		Game_Level++;
 		CheckBestRecord ();
 		UseMonsterBall_Count = Game_Level + 1;
-		if (UseMonsterBall_Count >= 10)
-			UseMonsterBall_Count = 10;
+		if (UseMonsterBall_Count >= MaxMonsterBall_Count)
+			UseMonsterBall_Count = MaxMonsterBall_Count;
 
 		CheckMonsterBallInstace ();
 		UseCircle_Count = 0;

@@ -80,8 +80,8 @@ public class Diamond_Ctr : MonoBehaviour {
 	public void PopOff()
 	{
 		Game_Manager._Inst.GetDia_PopOff ();
-		// Index 3 of UILayer_List must hold the BallShop.
-		Game_Manager._Inst.UILayer_List [3].GetComponent<BallShop> ().UpdateShopUI ();
+		// The shop layer of UILayer_List must hold the BallShop.
+		Game_Manager._Inst.UILayer_List [(int)Layer_State.Layer_Shop].GetComponent<BallShop> ().UpdateShopUI ();
 	}
 
 }

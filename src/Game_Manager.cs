@@ -343,8 +343,8 @@ public class Game_Manager : MonoBehaviour
 			case Layer_State.Layer_Shop:
                 InGame_Layer.SetActive(false);
                 PlayLine.SetActive(true);
-                // Index 3 must be the shop layer, because BallShop is taken from it.
-                UILayer_List[3].GetComponent<BallShop>().SetPage();
+                // The shop layer must hold BallShop, because it is taken from there.
+                UILayer_List[(int)Layer_State.Layer_Shop].GetComponent<BallShop>().SetPage();
                 _bTouch = false;
                 UpdateGameMoney();
                 LoadBanner();
@@ -359,8 +359,8 @@ public class Game_Manager : MonoBehaviour
 
 			case Layer_State.Layer_Result:
                 InGame_Layer.SetActive(false);
-                // Index 5 must hold Result_Layer. It is filled before the layer becomes visible.
-                UILayer_List[5].GetComponent<Result_Layer>().Update_ResultLayer();
+                // The result layer must hold Result_Layer. It is filled before the layer becomes visible.
+                UILayer_List[(int)Layer_State.Layer_Result].GetComponent<Result_Layer>().Update_ResultLayer();
                 PlayLine.SetActive(true);
 				_bTouch = false;
                 UpdateGameMoney();
@@ -370,11 +370,11 @@ public class Game_Manager : MonoBehaviour
 
 			case Layer_State.Layer_continue:
                 InGame_Layer.SetActive(false);
-                // Index 6 must hold Continue_Layer. It is set up before its countdown is started.
-                UILayer_List[6].GetComponent<Continue_Layer>().SetContinue_Layer();
+                // The continue layer must hold Continue_Layer. It is set up before its countdown is started.
+                UILayer_List[(int)Layer_State.Layer_continue].GetComponent<Continue_Layer>().SetContinue_Layer();
                 PlayLine.SetActive(false);
                 _bTouch = false;
-                UILayer_List[6].GetComponent<Continue_Layer>()._bCountStart = true;
+                UILayer_List[(int)Layer_State.Layer_continue].GetComponent<Continue_Layer>()._bCountStart = true;
                 Area_Ctr.GetComponent<Area_Ctr>().BigBall_EffectOff();
                 LoadBanner();
                 break;
@@ -690,7 +690,7 @@ public class Game_Manager : MonoBehaviour
     {
         // SelectBall_Idx must be a valid index into Ball_Image.
         MainBallImage.sprite = Data_Manager._Inst.Ball_Image[Data_Manager._Inst.SelectBall_Idx];
-        UILayer_List[5].GetComponent<Result_Layer>().UpdateMainBallImage();
+        UILayer_List[(int)Layer_State.Layer_Result].GetComponent<Result_Layer>().UpdateMainBallImage();
         Monster_Ctr.GetComponent<MonsterBall_Ctr>().UpdateBallImage();
     }
 
