@@ -337,8 +337,7 @@ public class Data_Manager : MonoBehaviour {
 	{
 		// A stored 1 and a missing key look the same here and leave the default of 1.
 		if (PlayerPrefs.GetInt ("BestRecord", 1) != 1) {
-			int point = PlayerPrefs.GetInt ("BestRecord");
-			Bestrecord = point;  
+			Bestrecord = PlayerPrefs.GetInt ("BestRecord");
 		}
 		Game_Manager._Inst.UpdateBestRecord ();
 
@@ -352,8 +351,7 @@ public class Data_Manager : MonoBehaviour {
 	public void LoadGameMoney()
 	{
 		if (PlayerPrefs.GetInt ("GameMoney", 0) != 0) {
-			int money = PlayerPrefs.GetInt ("GameMoney");
-			GameMoney = money;  
+			GameMoney = PlayerPrefs.GetInt ("GameMoney");
 		}
 		Game_Manager._Inst.UpdateGameMoney ();
 	}
@@ -366,8 +364,7 @@ public class Data_Manager : MonoBehaviour {
 	public void LoadSelectBall()
 	{
 		if (PlayerPrefs.GetInt ("SelectBall", 0) != 0) {
-			int idx = PlayerPrefs.GetInt ("SelectBall");
-			SelectBall_Idx = idx;  
+			SelectBall_Idx = PlayerPrefs.GetInt ("SelectBall");
 		}
 		Game_Manager._Inst.UpdateMainBallImage ();
 	}
@@ -388,7 +385,6 @@ public class Data_Manager : MonoBehaviour {
 
 	public void LoadSound()
 	{
-		int bgm = PlayerPrefs.GetInt ("BGM", 0);
 		if (PlayerPrefs.GetInt ("Sound",0) == 1) {
 			Sound = false;
 			SoundManager._Inst.Sound_MuteOn ();

@@ -138,7 +138,7 @@ public class Game_Manager : MonoBehaviour
 
         // The IAP manager calls these to show or hide the purchase loading block.
         Percent.Advertising.IapManager.Instance.loadingBlockOn = () => {
-            InappLoding.SetActive(true); ;};
+            InappLoding.SetActive(true);};
 
         Percent.Advertising.IapManager.Instance.loadingBlockOff= ()=> { InappLoding.SetActive(false);  }; 
     }
