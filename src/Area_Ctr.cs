@@ -134,8 +134,8 @@ public class Area_Ctr : MonoBehaviour
         Circle_List[Data_Manager._Inst.UseCircle_Count].GetComponent<Area_Circle>().ActiveGravity(); //크기조절을 끄고 중력 이치를 알게한다.
 
         // Half the sprite's world width, so the radius already includes the final scale.
-        float _a = Circle_List[Data_Manager._Inst.UseCircle_Count].GetComponent<SpriteRenderer>().bounds.size.x * 0.5f; //다 완성된 구슬의 반지름을 담음
-        Data_Manager._Inst.UpdateFillingArea(_a); //반지름을 현제 차오르는 영역에 추가 시킴 
+        float radius = Circle_List[Data_Manager._Inst.UseCircle_Count].GetComponent<SpriteRenderer>().bounds.size.x * 0.5f; //다 완성된 구슬의 반지름을 담음
+        Data_Manager._Inst.UpdateFillingArea(radius); //반지름을 현제 차오르는 영역에 추가 시킴 
 
         // Count and big-ball checks run only while the target area is unmet and there is no
         // level-up or game over.

@@ -224,8 +224,8 @@ public class Data_Manager : MonoBehaviour {
 	{
 		// The integer overload gives 0-18, so the hue lands on one of 19 steps of 0.056 (up to
 		// 1.008).
-		float ColorNom = Random.Range (0, 19);
-		StageColor_H = ColorNom*0.056f;
+		float HueStep = Random.Range (0, 19);
+		StageColor_H = HueStep*0.056f;
 		StageColor = Color.HSVToRGB (StageColor_H, 0.8f, 1f);
 		UIColor = Color.HSVToRGB (StageColor_H, 1.0f, 1.0f);
 		DarkColor = Color.HSVToRGB (StageColor_H, 1.0f, 0.7f); 

@@ -166,17 +166,17 @@ public class Game_Manager : MonoBehaviour
         {
             // Worked example: 1080x2160 gives 2.0, excess 0.2222, orthographicSize 5.626, TopUI
             // moved down 0.40 and matchWidthOrHeight 0.287.
-            float _copy_calc = _calc_ratio - 1.77777f;
+            float _excess_ratio = _calc_ratio - 1.77777f;
 
-            Camera.main.orthographicSize = 5 + _copy_calc * 2.816f;
+            Camera.main.orthographicSize = 5 + _excess_ratio * 2.816f;
             
             for (int i = 0; i != TopUI.Length; ++i)
             {
-                TopUI[i].transform.position -= new Vector3(0f, _copy_calc * 1.8f, 0f);
+                TopUI[i].transform.position -= new Vector3(0f, _excess_ratio * 1.8f, 0f);
                 
             }
 
-            UI_Canvas.GetComponent<CanvasScaler>().matchWidthOrHeight = _copy_calc * 1.29f;
+            UI_Canvas.GetComponent<CanvasScaler>().matchWidthOrHeight = _excess_ratio * 1.29f;
         }
 
         Input.multiTouchEnabled = false;

@@ -360,7 +360,7 @@ public class IapManager : MonoBehaviour, IStoreListener
 
     }
 
-    private void JsEval(ref string json)
+    private void Unescape(ref string json)
     {
         for (int i = 0; i < json.Length; ++i)
         {
@@ -380,9 +380,9 @@ public class IapManager : MonoBehaviour, IStoreListener
         sb.Append(args.purchasedProduct.definition.id);
         sb.Append("\",\"token\":\"");
         string paramFirstJson = JSONObject.Parse(args.purchasedProduct.receipt).GetString("Payload");
-        JsEval(ref paramFirstJson);
+        Unescape(ref paramFirstJson);
         string paramSecondJson = JSONObject.Parse(paramFirstJson).GetString("json");
-        JsEval(ref paramSecondJson);
+        Unescape(ref paramSecondJson);
         string paramLastJson = JSONObject.Parse(paramSecondJson).GetString("purchaseToken");
         sb.Append(paramLastJson);
         sb.Append("\"}");

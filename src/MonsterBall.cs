@@ -32,8 +32,8 @@ public class MonsterBall : MonoBehaviour
 
         GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.None | RigidbodyConstraints2D.FreezeRotation;
 
-        Vector2 vPos2 = Random.insideUnitCircle.normalized * Defultpower * Addpower;
-        GetComponent<Rigidbody2D>().AddForce(vPos2);
+        Vector2 vForce = Random.insideUnitCircle.normalized * Defultpower * Addpower;
+        GetComponent<Rigidbody2D>().AddForce(vForce);
 
         StartPos = gameObject.transform.position;
     }
@@ -110,10 +110,10 @@ public class MonsterBall : MonoBehaviour
         Stop = false;
         GetComponent<Rigidbody2D>().constraints=  RigidbodyConstraints2D.None | RigidbodyConstraints2D.FreezeRotation;
 
-        Vector2 vPos2 = Random.insideUnitCircle.normalized;
+        Vector2 vDir = Random.insideUnitCircle.normalized;
         
         GetComponent<Rigidbody2D>().velocity = Vector2.zero;
-        GetComponent<Rigidbody2D>().AddForce(vPos2 * Defultpower * Addpower);
+        GetComponent<Rigidbody2D>().AddForce(vDir * Defultpower * Addpower);
         StartPos = gameObject.transform.position;
 
 	}
