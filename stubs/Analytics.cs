@@ -10,9 +10,9 @@ namespace Facebook.Unity
 {
     public static class FB
     {
-        public static void LogPurchase(float logPurchase, string currency, Dictionary<string, object> parameters)
+        public static void LogPurchase(float amount, string currency, Dictionary<string, object> parameters)
         {
-            Debug.Log("FB: purchase " + logPurchase + " " + currency + " " + string.Join(",", parameters.Select(p => p.Key + "=" + p.Value)));
+            Debug.Log("FB: purchase " + amount + " " + currency + " " + string.Join(",", parameters.Select(p => p.Key + "=" + p.Value)));
         }
 
         public static void LogAppEvent(string logEvent) { Debug.Log("FB: event " + logEvent); }
